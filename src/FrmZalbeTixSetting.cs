@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using Z.ExtensionMethods;
 
 namespace Obsalin
 {
@@ -119,6 +120,25 @@ namespace Obsalin
 
             FilterUrls.Text = cfg.FilterUrls;
         }
+
+        /// <summary>OK writes back every field that SetCfg shows; Cancel keeps the settings as they were.</summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            if (DialogResult != DialogResult.OK) return;
+            var cfg = Session.Cfg;
+            cfg.Username = Username.Text;
+            cfg.Password = Password.Text == "" ? "" : Password.Text.EncryptRSA("ﴤﴱﴧﴶﴄﵤﵦﴱﵧﴙﴼﴃﴜﴞﵤﴁﴦﴼﴈﴞ".SERT(2020080976));
+            cfg.IntervalListMin = Number(IntervalListMin, cfg.IntervalListMin);
+            cfg.IntervalListMax = Number(IntervalListMax, cfg.IntervalListMax);
+            cfg.IntervalNextPageMin = Number(IntervalNextPageMin, cfg.IntervalNextPageMin);
+            cfg.IntervalNextPageMax = Number(IntervalNextPageMax, cfg.IntervalNextPageMax);
+            cfg.IntervalDetailMin = Number(IntervalDetailMin, cfg.IntervalDetailMin);
+            cfg.IntervalDetailMax = Number(IntervalDetailMax, cfg.IntervalDetailMax);
+            cfg.FilterUrls = FilterUrls.Text;
+        }
+
+        static int Number(UITextBox box, int old) => int.TryParse(box.Text, out var n) ? n : old;
 
         public void TranslateForm()
         {

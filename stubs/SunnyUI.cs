@@ -1,0 +1,39 @@
+// Stand-in for SunnyUI (not served): each control on its Windows Forms twin, BaseConfig<T> holding one instance.
+using System;
+using System.Windows.Forms;
+
+namespace Sunny.UI
+{
+    public class UIForm : Form { }
+    public class UITabControl : TabControl { }
+    public class UITextBox : TextBox { }
+    public class UILabel : Label { }
+    public class UISymbolButton : Button { }
+    public class UICheckBox : CheckBox { }
+    public class UIComboBox : ComboBox { }
+
+    /// <summary>A dialog with OK and Cancel along its bottom.</summary>
+    public class UIEditForm : UIForm
+    {
+        readonly Panel Buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
+
+        public UIEditForm()
+        {
+            AcceptButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
+            CancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
+            Buttons.Controls.AddRange(new[] { (Control)AcceptButton, (Control)CancelButton });
+            Controls.Add(Buttons);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            Buttons.SendToBack();
+            base.OnLoad(e);
+        }
+    }
+
+    public class BaseConfig<T> where T : BaseConfig<T>, new()
+    {
+        public static T Current { get; } = new T();
+    }
+}
