@@ -17,7 +17,6 @@ namespace Obsalin
 
     public static class StringHelper
     {
-        /// <summary>The text between the first start and the end after it; "" when either is missing.</summary>
         public static string GetBetween(string text, string start, string end)
         {
             var from = text.IndexOf(start, StringComparison.Ordinal);

@@ -2,7 +2,6 @@ using Sunny.UI;
 
 namespace Obsalin
 {
-    /// <summary>The texts the forms show.</summary>
     public class FormText : BaseConfig<FormText>
     {
         public string Category = "Category", LimitResults = "Limit results", Data = "Data", SaveToList = "Save to list",

@@ -43,7 +43,6 @@ namespace Obsalin
             TranslateForm();
         }
 
-        // Start gathers the list pages' ads into Targets, then hands over to GetDetail; while running it stops.
         private async void BtnProses_Click(object sender, EventArgs e)
         {
             if (Session.IsProcessing)
@@ -144,22 +143,17 @@ namespace Obsalin
         // The phone's digits in PhoneFormat's # places; digits beyond them follow.
         string FormatPhone(string phone)
         {
-            var digits = new string((phone ?? "").Where(char.IsDigit).ToArray());
-            var i = 0;
+            var digits = new Queue<char>((phone ?? "").Where(char.IsDigit));
             var text = "";
             foreach (var c in Session.Cfg.PhoneFormat)
-            {
-                if (i == digits.Length) break;
-                text += c == '#' ? digits[i++] : c;
-            }
-            return text + digits.Substring(i);
+                if (digits.Count > 0) text += c == '#' ? digits.Dequeue() : c;
+            return text + string.Concat(digits);
         }
 
-        // Whether the phone starts with FilterPhoneInitial, # standing for any digit.
+        // # in FilterPhoneInitial stands for any digit.
         bool HasPhoneInitial(string phone)
             => Regex.IsMatch(phone, "^" + Regex.Escape(Session.Cfg.FilterPhoneInitial ?? "").Replace("\\#", "\\d"));
 
-        // Waits a random whole number of seconds from min to max, counting down in Waiting; a stop ends it.
         async Task Wait(int min, int max)
         {
             WaitLeft = Rnd.Next(min, max + 1);
@@ -170,7 +164,7 @@ namespace Obsalin
             HideWaitingIndicator();
         }
 
-        // Writes the session; unless onlySession, first merges the results into the chosen list by id.
+        // Unless onlySession, first merges the results into the chosen list by id.
         private void SaveSession(bool onlySession)
         {
             Session.SetData(Result.Datas, Log.Datas);

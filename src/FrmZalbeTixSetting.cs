@@ -121,7 +121,7 @@ namespace Obsalin
             FilterUrls.Text = cfg.FilterUrls;
         }
 
-        /// <summary>OK writes back every field that SetCfg shows; Cancel keeps the settings as they were.</summary>
+        // OK writes back every field that SetCfg shows.
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             base.OnFormClosed(e);

@@ -2,7 +2,6 @@ using System;
 
 namespace Obsalin
 {
-    /// <summary>An ad found on a list page.</summary>
     public class LeadTarget
     {
         public string Id { get; set; }
@@ -10,7 +9,6 @@ namespace Obsalin
         public bool IsRead { get; set; }
     }
 
-    /// <summary>A collected seller.</summary>
     public class Lead
     {
         public string Id { get; set; }

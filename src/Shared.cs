@@ -2,7 +2,6 @@ namespace Obsalin.Shared
 {
     public static class Fnv1aHasher
     {
-        /// <summary>32-bit FNV-1a over the string's chars, as a C# switch on strings hashes them.</summary>
         public static uint ComputeStringHash(string text)
         {
             var hash = 2166136261;
@@ -13,7 +12,6 @@ namespace Obsalin.Shared
 
     public static class Module1
     {
-        /// <summary>Passes its text through unchanged.</summary>
         public static string SERT(string text, int key) => text;
     }
 }

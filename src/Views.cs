@@ -7,7 +7,6 @@ using Microsoft.Web.WebView2.WinForms;
 
 namespace Obsalin
 {
-    /// <summary>The log lines of a tool; with IsDebug on they also go to App.Debug.</summary>
     public class LogView : ListBox
     {
         public List<Log> Datas = new List<Log>();
@@ -28,7 +27,6 @@ namespace Obsalin
         }
     }
 
-    /// <summary>The collected leads.</summary>
     public class ResultView : DataGridView
     {
         public List<Lead> Datas = new List<Lead>();
@@ -42,18 +40,15 @@ namespace Obsalin
         }
     }
 
-    /// <summary>The browser that shows the site's pages.</summary>
     public class BrowserView : UserControl
     {
         readonly WebView2 Web = new WebView2 { Dock = DockStyle.Fill };
 
-        public CoreWebView2Session CoreWebView2Session { get; }
+        public BrowserView CoreWebView2Session => this;
 
-        public BrowserView()
-        {
-            Controls.Add(Web);
-            CoreWebView2Session = new CoreWebView2Session(Core);
-        }
+        public string SessionId { get; } = Guid.NewGuid().ToString();
+
+        public BrowserView() => Controls.Add(Web);
 
         async Task<CoreWebView2> Core()
         {
@@ -65,7 +60,6 @@ namespace Obsalin
 
         public async void ClearCache() => await (await Core()).Profile.ClearBrowsingDataAsync();
 
-        /// <summary>Blocks every request of the given context whose address matches one of the urls.</summary>
         public async void InitFilterUrl(string[] urls, CoreWebView2WebResourceContext context)
         {
             var core = await Core();
@@ -79,17 +73,7 @@ namespace Obsalin
             => e.Response = Web.CoreWebView2.Environment.CreateWebResourceResponse(null, 403, "Blocked", "");
 
         public Task InvokeAsync(Func<Task> action) => (Task)Invoke(action);
-    }
 
-    public class CoreWebView2Session
-    {
-        readonly Func<Task<CoreWebView2>> Core;
-
-        public string SessionId { get; } = Guid.NewGuid().ToString();
-
-        public CoreWebView2Session(Func<Task<CoreWebView2>> core) => Core = core;
-
-        /// <summary>Scrolls the page down one screen; true while it still moved.</summary>
         public async Task<bool> JsES2022ScrollWindowAsync(string sessionId)
             => await (await Core()).ExecuteScriptAsync("(() => { const y = scrollY; scrollBy(0, innerHeight); return scrollY > y; })()") == "true";
     }

@@ -38,7 +38,7 @@ namespace Obsalin.Stubs
             {
                 int.TryParse(c.Request.QueryString["page"], out var page);
                 body = "<html><body>" + string.Concat(Users.Skip((page - 1) * AdsPerPage).Take(AdsPerPage)
-                    .Select(u => $"<a class=\"ad\" data-user-id=\"{u["id"]}\" href=\"/ad/{u["id"]}\">{u["name"]}</a>")) + "</body></html>";
+                    .Select(u => $"<a data-user-id=\"{u["id"]}\" href=\"/ad/{u["id"]}\">{u["name"]}</a>")) + "</body></html>";
             }
             var bytes = Encoding.UTF8.GetBytes(body);
             c.Response.OutputStream.Write(bytes, 0, bytes.Length);

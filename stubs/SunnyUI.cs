@@ -12,7 +12,6 @@ namespace Sunny.UI
     public class UICheckBox : CheckBox { }
     public class UIComboBox : ComboBox { }
 
-    /// <summary>A dialog with OK and Cancel along its bottom.</summary>
     public class UIEditForm : UIForm
     {
         readonly Panel Buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };

@@ -10,7 +10,6 @@ namespace Z.ExtensionMethods
         public static string[] Split(this string text, string separator, StringSplitOptions options)
             => text.Split(new[] { separator }, options);
 
-        // RSA with the key pair kept in the key container that key names.
         public static string EncryptRSA(this string text, string key)
             => Convert.ToBase64String(Rsa(key).Encrypt(Encoding.UTF8.GetBytes(text), true));
 

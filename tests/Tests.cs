@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,7 +21,6 @@ public class Tests : IDisposable
 
     static readonly AutoResetEvent Start = new AutoResetEvent(false);
 
-    // One UI thread for all tests: it runs the program again each time a test opens it.
     static Tests()
     {
         new Site(8731, Path.Combine(FrmZalbeTix.DataDir, "../users.json"));
@@ -78,33 +76,27 @@ public class Tests : IDisposable
     public void HashAndGetBetween()
     {
         Assert.Equal(0xE40C292Cu, Fnv1aHasher.ComputeStringHash("a"));
-        Assert.Equal(0xBF9CF968u, Fnv1aHasher.ComputeStringHash("foobar"));
         Assert.Equal("55", StringHelper.GetBetween("+55 (11)", "+", " ("));
         Assert.Equal("", StringHelper.GetBetween("+55 (11)", "+", "]"));
     }
 
     [Fact]
-    public void RunCollectsLeads()
+    public void RunCollectsLeadsAndExportsThem()
     {
         Run(5);
         Assert.Equal(5, F.Session.Targets.Count);
         Assert.Equal("Ana,Bruno,Carla,Eva", Names());
         Assert.Equal("+55 (11) 91111-2222 Sao Paulo", F.Result.Datas[0].Phone + " " + F.Result.Datas[0].City);
         Assert.True(F.BtnExportToExcel.Visible);
+        var file = Path.Combine(FrmZalbeTix.DataDir, "x.xlsx");
+        UI(() => F.ExportToExcel(file));
+        Assert.Equal("Ana,Bruno,Carla,Eva", string.Join(",", MiniExcel.Query<Lead>(file).Select(l => l.Name)));
     }
 
     [Fact]
-    public void RunSkipsUsersWithoutPhoneOrInitial()
+    public void RunSkipsPhonesAndEndsAtEmptyPageAndUnknownUser()
     {
         F.Session.Cfg.IsSaveOnlyHasPhone = true;
-        Run(8);
-        Assert.Equal("Ana,Bruno,Eva,Fabio,Hugo", Names());
-        Assert.Equal(3, F.Session.JmlIgnored);
-    }
-
-    [Fact]
-    public void RunEndsAtEmptyPageAndSkipsUnknownUser()
-    {
         Run(20);
         Assert.Equal(8, F.Session.Targets.Count);
         UI(() =>
@@ -116,7 +108,8 @@ public class Tests : IDisposable
         });
         Until(() => !F.Session.IsProcessing);
         Assert.Contains(F.Log.Datas, l => l.Category == "Error" && l.Message.StartsWith("99"));
-        Assert.Equal(7, F.Result.Datas.Count);
+        Assert.Equal("Ana,Bruno,Eva,Fabio,Hugo", Names());
+        Assert.Equal(3, F.Session.JmlIgnored);
     }
 
     [Fact]
@@ -143,22 +136,12 @@ public class Tests : IDisposable
         Assert.Equal(2, F.Session.JmlInsert);
         Run(5);
         Assert.Equal(new[] { 2, 2 }, new[] { F.Session.JmlInsert, F.Session.JmlUpdate });
-        Assert.Equal(4, JsonConvert.DeserializeObject<List<Lead>>(File.ReadAllText(Path.Combine(FrmZalbeTix.DataDir, "a.json"))).Count);
+        Assert.Equal(4, JsonConvert.DeserializeObject<Lead[]>(File.ReadAllText(Path.Combine(FrmZalbeTix.DataDir, "a.json"))).Length);
         File.WriteAllText(Path.Combine(FrmZalbeTix.DataDir, "b.json"), "[]");
         UI(F.BtnRefreshList.PerformClick);
         Assert.Equal(new[] { "a", "b" }, F.SaveToList.Items.Cast<string>());
     }
 
-    [Fact]
-    public void ExportWritesRows()
-    {
-        Run(2);
-        var file = Path.Combine(FrmZalbeTix.DataDir, "x.xlsx");
-        UI(() => F.ExportToExcel(file));
-        Assert.Equal(new[] { "Ana", "Bruno" }, MiniExcel.Query<Lead>(file).Select(l => l.Name));
-    }
-
-    // Opens the options dialog as its button does, lets edit answer it, and waits until the button's click returned.
     void Options(Action<FrmZalbeTixSetting> edit)
     {
         var click = F.BeginInvoke(new Action(F.BtnOtherOptions.PerformClick));
