@@ -45,17 +45,12 @@ namespace Obsalin
 
         private async void BtnProses_Click(object sender, EventArgs e)
         {
-            if (Session.IsProcessing)
-            {
-                SetRunningState();
-                return;
-            }
+            if (Session.IsProcessing) { SetRunningState(); return; }
             Session.Category = Category.Text;
             Session.TargetLimit = (int)LimitResults.Value;
             Log.IsDebug = Session.IsDebug = IsDebug.Checked;
             Session.IsLoadImage = IsLoadImages.Checked;
             Session.IsProcessing = true;
-            Session.IsStopScroll = false;
             Session.LastProcess = "";
             Session.JmlIgnored = 0;
             Session.Targets.Clear();
@@ -93,13 +88,7 @@ namespace Obsalin
                     if (!Session.IsProcessing) return;
                 }
             }
-            catch (Exception ex)
-            {
-                AddLog(ex.Message, "Error");
-                SetRunningState();
-                return;
-            }
-            AddLog(Session.Targets.Count + " targets");
+            catch (Exception ex) { AddLog(ex.Message, "Error"); SetRunningState(); return; }
             Session.LastProcess = "com";
             UpdateControlStates();
         }
@@ -118,7 +107,7 @@ namespace Obsalin
                     if (Session.Cfg.IsSaveOnlyHasPhone && phone == "" || phone != "" && !HasPhoneInitial(phone))
                     {
                         Session.JmlIgnored++;
-                        AddLog($"{user.name} ignored, {Session.JmlIgnored} so far");
+                        AddLog(user.name + " ignored");
                     }
                     else
                     {
@@ -127,10 +116,7 @@ namespace Obsalin
                         AddLog($"{user.name} {phone}");
                     }
                 }
-                catch (Exception ex)
-                {
-                    AddLog(target.Id + ": " + ex.Message, "Error");
-                }
+                catch (Exception ex) { AddLog(target.Id + ": " + ex.Message, "Error"); }
                 target.IsRead = true;
                 NudgeProgress();
                 await Wait(Session.Cfg.IntervalDetailMin, Session.Cfg.IntervalDetailMax);

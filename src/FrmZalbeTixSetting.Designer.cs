@@ -33,7 +33,7 @@ namespace Obsalin
             IntervalDetailMax = new UITextBox { Width = 40 }; LblSecond3 = new UILabel();
             BtnReset = new UISymbolButton { AutoSize = true };
 
-            var rows = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, AutoScroll = true };
+            var rows = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
             rows.Controls.AddRange(new[] { LblLogin, Row(LblUsername, Username), Row(LblPassword, Password), LblOptions, IsSaveOnlyHasPhone,
                 Row(LblPhoneFormat, PhoneFormat), Row(LblFilterPhoneInitial, FilterPhoneInitial, FilterPhoneInitialInfo), LblInterval,
                 Row(LblIntervalList, IntervalListMin, uiLabel11, IntervalListMax, LblSecond1),
@@ -43,6 +43,7 @@ namespace Obsalin
             TabFilters.Controls.AddRange(new Control[] { FilterUrls, LblFilterUrls });
             Tab1.TabPages.AddRange(new[] { TabOptions, TabFilters });
             Controls.Add(Tab1);
+            Tab1.BringToFront();
             ClientSize = new Size(480, 520);
 
             Load += FrmZalbeTixSetting_Load;

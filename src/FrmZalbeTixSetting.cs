@@ -121,7 +121,6 @@ namespace Obsalin
             FilterUrls.Text = cfg.FilterUrls;
         }
 
-        // OK writes back every field that SetCfg shows.
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             base.OnFormClosed(e);

@@ -31,8 +31,6 @@ namespace Obsalin
     {
         public List<Lead> Datas = new List<Lead>();
 
-        public ResultView() => ReadOnly = true;
-
         public void Translate()
         {
             DataSource = null;

@@ -1,5 +1,4 @@
 // Stand-in for the classifieds site: list pages and the user API, computed from a JSON file of users.
-using System;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -37,8 +36,8 @@ namespace Obsalin.Stubs
             else
             {
                 int.TryParse(c.Request.QueryString["page"], out var page);
-                body = "<html><body>" + string.Concat(Users.Skip((page - 1) * AdsPerPage).Take(AdsPerPage)
-                    .Select(u => $"<a data-user-id=\"{u["id"]}\" href=\"/ad/{u["id"]}\">{u["name"]}</a>")) + "</body></html>";
+                body = string.Concat(Users.Skip((page - 1) * AdsPerPage).Take(AdsPerPage)
+                    .Select(u => $"<a data-user-id=\"{u["id"]}\" href=\"/ad/{u["id"]}\">{u["name"]}</a>"));
             }
             var bytes = Encoding.UTF8.GetBytes(body);
             c.Response.OutputStream.Write(bytes, 0, bytes.Length);

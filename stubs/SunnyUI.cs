@@ -1,5 +1,4 @@
 // Stand-in for SunnyUI (not served): each control on its Windows Forms twin, BaseConfig<T> holding one instance.
-using System;
 using System.Windows.Forms;
 
 namespace Sunny.UI
@@ -14,20 +13,13 @@ namespace Sunny.UI
 
     public class UIEditForm : UIForm
     {
-        readonly Panel Buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
-
         public UIEditForm()
         {
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
             AcceptButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
             CancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
-            Buttons.Controls.AddRange(new[] { (Control)AcceptButton, (Control)CancelButton });
-            Controls.Add(Buttons);
-        }
-
-        protected override void OnLoad(EventArgs e)
-        {
-            Buttons.SendToBack();
-            base.OnLoad(e);
+            buttons.Controls.AddRange(new[] { (Control)AcceptButton, (Control)CancelButton });
+            Controls.Add(buttons);
         }
     }
 

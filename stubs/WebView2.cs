@@ -1,5 +1,4 @@
-// Stand-in for Microsoft.Web.WebView2, whose runtime Linux lacks: it records the address and filters
-// it is given, renders nothing and answers every script with null.
+// Stand-in for Microsoft.Web.WebView2 (its runtime is Windows only): records address and filters, runs no script.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -14,7 +14,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts the program as Program.Main does, against the site replacement on users.json.
+// Each test starts the program as Program.Main does.
 public class Tests : IDisposable
 {
     FrmZalbeTix F;
