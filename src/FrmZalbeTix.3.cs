@@ -142,7 +142,7 @@ namespace Obsalin
 
         async Task Wait(int min, int max)
         {
-            WaitLeft = Rnd.Next(min, max + 1);
+            WaitLeft = Rnd.Next(min, Math.Max(min, max) + 1);
             ShowWaiting(WaitLeft);
             Waiting.Visible = true;
             TimerWaiting.Start();
@@ -177,7 +177,7 @@ namespace Obsalin
         {
             var name = SaveToList.Text;
             SaveToList.Items.Clear();
-            SaveToList.Items.AddRange(Directory.GetFiles(DataDir, "*.json").Select(Path.GetFileNameWithoutExtension).ToArray());
+            SaveToList.Items.AddRange(Directory.GetFiles(DataDir, "*.json").Select(Path.GetFileNameWithoutExtension).OrderBy(n => n).ToArray());
             SaveToList.Text = name;
         }
 
