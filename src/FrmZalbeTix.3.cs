@@ -30,6 +30,7 @@ namespace Obsalin
             InitializeComponent();
             Directory.CreateDirectory(DataDir);
             if (File.Exists(SessionFile)) Session = JsonConvert.DeserializeObject<AppSession>(File.ReadAllText(SessionFile));
+            Session.IsProcessing = false;
             Category.Text = Session.Category;
             LimitResults.Value = Session.TargetLimit;
             IsDebug.Checked = Log.IsDebug = Session.IsDebug;
@@ -126,7 +127,7 @@ namespace Obsalin
             SetRunningState();
         }
 
-        // The phone's digits in PhoneFormat's # places; digits beyond them follow.
+        // Digits fill PhoneFormat's # places; the rest follow.
         string FormatPhone(string phone)
         {
             var digits = new Queue<char>((phone ?? "").Where(char.IsDigit));

@@ -1,4 +1,4 @@
-// Stand-in for SunnyUI (not served): each control on its Windows Forms twin, BaseConfig<T> holding one instance.
+// Stand-in for SunnyUI (not served): each control on its Windows Forms twin.
 using System.Windows.Forms;
 
 namespace Sunny.UI
