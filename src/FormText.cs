@@ -9,7 +9,7 @@ namespace Obsalin
             Continue = "Continue", ExportToExcel = "Export to Excel", OtherOptions = "Other options", Actions = "Actions",
             ClearCache = "Clear cache", Test = "Test", Process = "Process", Results = "Results", Logs = "Logs",
             Filters = "Filters", Login = "Login", Username = "Username", Password = "Password",
-            IsSaveOnlyHasPhone = "Save only with phone", Interval = "Interval", GetDetail = "Get detail",
+            IsSaveOnlyHasPhone = "Save only with phone", Interval = "Interval", GetList = "Get list", GetDetail = "Get detail",
             NextPage = "Next page", Seconds = "seconds", FilterBlockedUrls = "Blocked URLs, one a line",
             ResetDefault = "Reset to default", PhoneInitial = "phone initial";
     }
