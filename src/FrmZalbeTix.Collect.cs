@@ -23,8 +23,6 @@ namespace Obsalin
         internal AppSession Session = new AppSession(ToolName, ToolName, new AppSettings());
         int WaitLeft;
 
-        BrowserView FrmWebView => Browser;
-
         public FrmZalbeTix()
         {
             InitializeComponent();

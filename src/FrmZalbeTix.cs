@@ -83,9 +83,9 @@ namespace Obsalin
             var EndScrolling = 0;
             do
             {
-                await FrmWebView.InvokeAsync(async () =>
+                await Browser.InvokeAsync(async () =>
                 {
-                    EndScrolling = await FrmWebView.CoreWebView2Session.JsES2022ScrollWindowAsync(FrmWebView.CoreWebView2Session.SessionId) ? 0 : 1;
+                    EndScrolling = await Browser.ScrollWindowAsync(Browser.SessionId) ? 0 : 1;
                 });
             } while (EndScrolling == 0);
             _ = Invoke(new Action(() => { AddLog("Scroll Ends ...", "Info", true); }));

@@ -42,8 +42,6 @@ namespace Obsalin
     {
         readonly WebView2 Web = new WebView2 { Dock = DockStyle.Fill };
 
-        public BrowserView CoreWebView2Session => this;
-
         public string SessionId { get; } = Guid.NewGuid().ToString();
 
         public BrowserView() => Controls.Add(Web);
@@ -72,7 +70,7 @@ namespace Obsalin
 
         public Task InvokeAsync(Func<Task> action) => (Task)Invoke(action);
 
-        public async Task<bool> JsES2022ScrollWindowAsync(string sessionId)
+        public async Task<bool> ScrollWindowAsync(string sessionId)
             => await (await Core()).ExecuteScriptAsync("(() => { const y = scrollY; scrollBy(0, innerHeight); return scrollY > y; })()") == "true";
     }
 }
