@@ -22,7 +22,7 @@ namespace Obsalin
                 BtnExportToExcel.Visible = false;
                 Session.IsProcessing = true;
                 Session.IsStopScroll = true;
-                BtnProses.Text = BaseConfig<FormText>.Current.Stop;
+                BtnProses.Text = FormText.Current.Stop;
                 BtnProses.Enabled = true;
                 timerSaveSetting.Enabled = true;
                 timerSaveToDb.Enabled = true;
@@ -56,7 +56,7 @@ namespace Obsalin
             BtnRefreshList.Enabled = true;
             BtnOtherOptions.Enabled = true;
             BtnActions.Enabled = true;
-            BtnProses.Text = BaseConfig<FormText>.Current.Start;
+            BtnProses.Text = FormText.Current.Start;
             BtnProses.Enabled = true;
             Progres.Visible = false;
             BtnExportToExcel.Visible = Result.Datas.Count > 0;

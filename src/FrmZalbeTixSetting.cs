@@ -141,7 +141,7 @@ namespace Obsalin
 
         public void TranslateForm()
         {
-            var ct = BaseConfig<FormText>.Current;
+            var ct = FormText.Current;
 
             Text = ct.Options;
             TabOptions.Text = ct.Options;
@@ -167,8 +167,7 @@ namespace Obsalin
 
         public void SetFilterPhoneInitial()
         {
-            var rs = "";
-            var phone = rs.SERT(1208213593);
+            var phone = "".SERT(1208213593);
 
             try
             {
@@ -195,7 +194,7 @@ namespace Obsalin
             catch (Exception ex)
               { App.Debug("".SERT(424035084) + ex.Message, "쨎쨹쨹쨤쨹".SERT(1070778955)); }
 
-            FilterPhoneInitialInfo.Text = phone + "竰竾".SERT(1309571806) + BaseConfig<FormText>.Current.PhoneInitial;
+            FilterPhoneInitialInfo.Text = phone + "竰竾".SERT(1309571806) + FormText.Current.PhoneInitial;
         }
 
         protected override void Dispose(bool disposing)
