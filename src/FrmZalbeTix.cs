@@ -1,13 +1,6 @@
-using AngleSharp.Text;
-using Mapster;
-using Newtonsoft.Json;
 using Obsalin.Shared;
 using Sunny.UI;
 using System;
-using System.ComponentModel;
-using System.Diagnostics;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Obsalin
