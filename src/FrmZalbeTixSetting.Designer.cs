@@ -25,20 +25,20 @@ namespace Obsalin
             FilterPhoneInitial = new UITextBox();
             FilterPhoneInitialInfo = new UILabel { AutoSize = true };
             LblInterval = new UILabel();
-            LblIntervalList = new UILabel(); IntervalListMin = new UITextBox { Width = 40 }; uiLabel11 = new UILabel { Text = "-", Width = 12 };
+            LblIntervalList = new UILabel(); IntervalListMin = new UITextBox { Width = 40 }; LblDash1 = new UILabel { Text = "-", Width = 12 };
             IntervalListMax = new UITextBox { Width = 40 }; LblSecond1 = new UILabel();
-            LblIntervalNextPage = new UILabel(); IntervalNextPageMin = new UITextBox { Width = 40 }; uiLabel7 = new UILabel { Text = "-", Width = 12 };
+            LblIntervalNextPage = new UILabel(); IntervalNextPageMin = new UITextBox { Width = 40 }; LblDash2 = new UILabel { Text = "-", Width = 12 };
             IntervalNextPageMax = new UITextBox { Width = 40 }; LblSecond2 = new UILabel();
-            LblIntervalDetail = new UILabel(); IntervalDetailMin = new UITextBox { Width = 40 }; uiLabel1 = new UILabel { Text = "-", Width = 12 };
+            LblIntervalDetail = new UILabel(); IntervalDetailMin = new UITextBox { Width = 40 }; LblDash3 = new UILabel { Text = "-", Width = 12 };
             IntervalDetailMax = new UITextBox { Width = 40 }; LblSecond3 = new UILabel();
             BtnReset = new UISymbolButton { AutoSize = true };
 
             var rows = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
             rows.Controls.AddRange(new[] { LblLogin, Row(LblUsername, Username), Row(LblPassword, Password), LblOptions, IsSaveOnlyHasPhone,
                 Row(LblPhoneFormat, PhoneFormat), Row(LblFilterPhoneInitial, FilterPhoneInitial, FilterPhoneInitialInfo), LblInterval,
-                Row(LblIntervalList, IntervalListMin, uiLabel11, IntervalListMax, LblSecond1),
-                Row(LblIntervalNextPage, IntervalNextPageMin, uiLabel7, IntervalNextPageMax, LblSecond2),
-                Row(LblIntervalDetail, IntervalDetailMin, uiLabel1, IntervalDetailMax, LblSecond3), BtnReset });
+                Row(LblIntervalList, IntervalListMin, LblDash1, IntervalListMax, LblSecond1),
+                Row(LblIntervalNextPage, IntervalNextPageMin, LblDash2, IntervalNextPageMax, LblSecond2),
+                Row(LblIntervalDetail, IntervalDetailMin, LblDash3, IntervalDetailMax, LblSecond3), BtnReset });
             TabOptions.Controls.Add(rows);
             TabFilters.Controls.AddRange(new Control[] { FilterUrls, LblFilterUrls });
             Tab1.TabPages.AddRange(new[] { TabOptions, TabFilters });
